@@ -1,0 +1,57 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Singleton holding the current game state and mode; listeners hear only real state changes.
+/// </summary>
+public class GameStateManager : MonoBehaviour
+{
+
+	private static GameStateManager instance;
+
+	public GameStates lastGameState;
+	private GameStates gameState;
+
+	private GameModes gameMode;
+	
+	public event OnGameStateChange OnGameStateChangeEvent;
+	
+	public static GameStateManager Instance
+	{
+		get { return instance; }
+		set { instance = value; }
+	}
+
+	public GameStates GameState
+	{
+		get { return gameState; }
+		set { 
+			// Setting the same state again is ignored, so lastGameState and listeners never see a
+			// no-op change.
+			if(gameState == value) return;
+			
+			lastGameState = gameState;
+			gameState = value;
+			
+			Debug.Log("GAME STATE MANAGER ABOUT TO SEND NEW EVENT: " + value + ", null? " + (OnGameStateChangeEvent == null));
+			
+			if(OnGameStateChangeEvent != null)
+			{
+				// Listeners get the new state first, then the previous one.
+				OnGameStateChangeEvent(gameState, lastGameState);
+			}
+		}
+	}
+	
+	public GameModes GameMode
+	{
+		get { return gameMode; }
+		set { gameMode = value; }
+	}
+	
+	public void Awake()
+	{
+		instance = this;
+	}
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using Soomla.Store;
+
+/// <summary>
+/// Handlers receive only the index, with no tile object.
+/// </summary>
+public delegate void OnTileClicked( int currentIndex );
