@@ -3,7 +3,6 @@ using pumpkin.display;
 using pumpkin.events;
 using pumpkin.swf;
 using pumpkin.text;
-using pumpkin.tween;
 using UnityEngine;
 
 /// <summary>

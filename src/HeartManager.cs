@@ -1,4 +1,3 @@
-using pumpkin.tween;
 using UnityEngine;
 
 public class HeartManager : MonoBehaviour

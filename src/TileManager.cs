@@ -1,5 +1,4 @@
 using UnityEngine;
-using Soomla.Store;
 
 /// <summary>
 /// Handlers receive only the index, with no tile object.
