@@ -77,8 +77,6 @@ public class HeartBar : MovieClip
 		}
 		else
 		{
-			// This saves a new total to prefs but leaves the field at its default, 1000, or 100 in
-			// the editor, until the next Init reads the saved value.
 			GenerateNextTotalForHeart();
 		}
 		
@@ -103,6 +101,7 @@ public class HeartBar : MovieClip
 		// Integer Range excludes the max, so the total is 500 to 749.
 		int amt = UnityEngine.Random.Range(500, 750);
 		PlayerPrefs.SetInt("totalToGetHeart", amt);
+		totalToGetHeart = amt;
 		Debug.Log("************* [ new count to get heart: " + amt + " ] ****************");
 	}
 	
@@ -127,6 +126,7 @@ public class HeartBar : MovieClip
 		
 		UpdateHeartCount();
 		
+		heartAnimation.visible = true;
 		heartAnimation.gotoAndPlay(1);
 
 		SoundEngine.Instance.PlaySound(Sounds.MAGIC);
@@ -147,8 +147,7 @@ public class HeartBar : MovieClip
 		
 		PlayerPrefs.SetInt("heartHoles", count);
 		
-		// Comparison uses the field, so a total generated this session only takes effect after the
-		// next Init.
+		// Compares against the current goal, which GenerateNextTotalForHeart keeps in step with prefs.
 		if(count >= totalToGetHeart)
 		{
 			
