@@ -34,6 +34,8 @@ public static class Host
 					ball.gameObject.SendMessage("OnCollisionEnter", new Collision());
 					break;
 				}
+				// With no hole on the ramp, the ball rolls on (ten seconds at most) into the next that comes.
+				for (int i = 0; w[0] == "hole" && i < 600 && UnityEngine.Object.FindObjectsOfType<Hole>().Length == 0; i++) Engine.Frame();
 				Component other = w[0] == "hole"
 					? (Component)UnityEngine.Object.FindObjectsOfType<Hole>().OrderBy(h => Vector3.Distance(h.transform.position, ball.transform.position)).FirstOrDefault()
 					: UnityEngine.Object.FindObjectsOfType<Heart>().FirstOrDefault(h => h.renderer.enabled);

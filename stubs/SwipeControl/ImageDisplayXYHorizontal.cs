@@ -21,17 +21,12 @@ public class ImageDisplayXYHorizontal : MonoBehaviour
 	{
 		if(swipeCtrl == null) swipeCtrl = GetComponent<SwipeControlXY>();
 
-		if(img != null && img.Length > 0 && img[0] != null)
-		{
-			float w = img[0].width;
-			float h = img[0].height;
-			imgRect = new Rect(-w * 0.5f, -h * 0.5f, w, h);
-		}
+		imgRect = new Rect(-img[0].width * 0.5f, -img[0].height * 0.5f, img[0].width, img[0].height);
 
 		// The area and the edges span the image's height; the edges sit just outside it, half
 		// an image wide.
 		float edge = imgRect.width * 0.5f;
-		swipeCtrl.maxValue.x = ImageCount() - 1;
+		swipeCtrl.maxValue.x = img.Length - 1;
 		swipeCtrl.pxDistBetweenValues.x = imgRect.width;
 		swipeCtrl.activeArea = imgRect;
 		swipeCtrl.leftEdgeRectForClickSwitch = new Rect(imgRect.x - edge, imgRect.y, edge, imgRect.height);
@@ -47,15 +42,13 @@ public class ImageDisplayXYHorizontal : MonoBehaviour
 		swipeCtrl.matrix = GUI.matrix;
 
 		// The images can be replaced (PurchaseMenu does), so the range follows them.
-		int count = ImageCount();
+		int count = img.Length;
 		swipeCtrl.maxValue.x = count - 1;
-		if(count == 0) return;
 		swipeCtrl.currentValue.x = Mathf.Clamp(swipeCtrl.currentValue.x, 0, count - 1);
 		int current = (int)swipeCtrl.currentValue.x;
 
-		if(img[current] != null) GUI.DrawTexture(imgRect, img[current]);
+		GUI.DrawTexture(imgRect, img[current]);
 
-		if(dot == null || dot.Length < 2 || dot[0] == null || dot[1] == null) return;
 		float step = dot[0].width;
 		float left = dotRelativeCenterPos.x - count * step * 0.5f;
 		for(int i = 0; i < count; i++)
@@ -63,10 +56,5 @@ public class ImageDisplayXYHorizontal : MonoBehaviour
 			Texture2D d = dot[i == current ? 1 : 0];
 			GUI.DrawTexture(new Rect(left + i * step, dotRelativeCenterPos.y - d.height * 0.5f, d.width, d.height), d);
 		}
-	}
-
-	int ImageCount()
-	{
-		return img == null ? 0 : img.Length;
 	}
 }

@@ -47,18 +47,13 @@ public class SwipeControlXY : MonoBehaviour
 		if(!pressed) return;
 
 		bool released = Input.GetMouseButtonUp(0);
-		if(!released && !Input.GetMouseButton(0))
-		{
-			pressed = false;
-			return;
-		}
 
 		Vector2 pos = MouseInMatrix();
 		float dx = pressPos.x - pos.x;
 		if(Mathf.Abs(dx) > clickSlop || Mathf.Abs(pos.y - pressPos.y) > clickSlop) moved = true;
 
 		// Dragging left shows the next image, as a swipe does.
-		if(moved && pressInArea && pxDistBetweenValues.x > 0)
+		if(moved && pressInArea)
 			currentValue.x = Clamp(Mathf.Round(pressValue + dx / pxDistBetweenValues.x));
 
 		if(!released) return;
@@ -75,7 +70,7 @@ public class SwipeControlXY : MonoBehaviour
 
 	float Clamp(float value)
 	{
-		return Mathf.Clamp(value, 0, Mathf.Max(0, maxValue.x));
+		return Mathf.Clamp(value, 0, maxValue.x);
 	}
 
 	// The mouse in GUI coordinates (y from the top), taken back through the display's matrix.

@@ -10,12 +10,8 @@ namespace UnityEngine
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Vector3
@@ -48,7 +44,10 @@ namespace UnityEngine
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
+		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", Tidy(x), Tidy(y), Tidy(z)); }
+
+		// A value that rounds to zero prints as 0.0, not -0.0.
+		static double Tidy(float v) { return Math.Round(v, 1) + 0.0; }
 	}
 
 	public struct Quaternion
@@ -118,10 +117,8 @@ namespace UnityEngine
 		{
 			double d = radians * Mathf.Rad2Deg % 360;
 			if (d < 0) d += 360;
-			return d > 360 - 1e-4 ? 0 : (float)d;
+			return d > 360 - 1e-4 ? 0 : (float)(d + 0.0);
 		}
-
-		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
@@ -171,8 +168,6 @@ namespace UnityEngine
 			float s2 = (float)Math.Sqrt(1 + m22 - m00 - m11) * 2;
 			return new Quaternion((m02 + m20) / s2, (m12 + m21) / s2, s2 / 4, (m10 - m01) / s2);
 		}
-
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 
 	public struct Matrix4x4
@@ -312,8 +307,6 @@ namespace UnityEngine
 		public const float Rad2Deg = (float)(180 / Math.PI);
 
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
@@ -332,13 +325,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random random = new System.Random();
-		static int lastSeed;
-
-		public static int seed
-		{
-			get { return lastSeed; }
-			set { lastSeed = value; random = new System.Random(value); }
-		}
 
 		/// <summary>max excluded.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }

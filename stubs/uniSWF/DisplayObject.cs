@@ -117,13 +117,11 @@ namespace pumpkin.display
 			name = "stage";
 		}
 
-		// Adding a child again does not double it; a child moves from any other parent.
+		// Adding a child again does not double it.
 		public void addChild(DisplayObject child)
 		{
 			if(child.parent == this)
 				return;
-			if(child.parent != null)
-				child.parent.children.Remove(child);
 			children.Add(child);
 			child.parent = this;
 		}

@@ -30,7 +30,6 @@ namespace pumpkin.events
 
 		private readonly Dictionary<string, List<EventCallback>> listeners = new Dictionary<string, List<EventCallback>>();
 
-		// As in Flash, adding the same listener twice for a type keeps one.
 		public void addEventListener(string type, EventCallback listener)
 		{
 			List<EventCallback> list;
@@ -39,8 +38,7 @@ namespace pumpkin.events
 				list = new List<EventCallback>();
 				listeners[type] = list;
 			}
-			if(!list.Contains(listener))
-				list.Add(listener);
+			list.Add(listener);
 		}
 
 		public void dispatchEvent(CEvent e)
