@@ -58,6 +58,22 @@ public abstract class GameTest : IDisposable
 		Assert.True(condition());
 	}
 
+	/// <summary>What the action prints, to standard output and standard error.</summary>
+	protected static string Output(Action action)
+	{
+		TextWriter output = Console.Out, error = Console.Error;
+		StringWriter text = new StringWriter();
+		Console.SetOut(text);
+		Console.SetError(text);
+		try { action(); }
+		finally
+		{
+			Console.SetOut(output);
+			Console.SetError(error);
+		}
+		return text.ToString();
+	}
+
 	/// <summary>Taps the middle of the button OnGUI drew with that texture in the last frame.</summary>
 	protected static void TapButton(string texture)
 	{

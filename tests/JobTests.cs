@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -190,14 +189,15 @@ public class JobTests : GameTest
 		Do("click pauseBtn");
 		Assert.Equal(GameStates.PAUSED, State);
 		Assert.Contains("label \"PAUSED\"", Screen);
-		Hole hole = All<Hole>().First();
+		Hole hole = All<Hole>().Single();
 		float z = hole.transform.position.z;
-		Do("wait 3");
+		Do("wait 8");
 		Assert.Equal(z, hole.transform.position.z);
 		Assert.Equal(0, ScoreManager.Instance.Score);
 		Do("click PlayBtn");
 		Assert.Equal(GameStates.PLAYING, State);
 		WaitFor(() => ScoreManager.Instance.Score == 1, 1);
+		WaitFor(() => All<Hole>().Length > 0, 7);
 	}
 
 	[Fact]
@@ -264,8 +264,9 @@ public class JobTests : GameTest
 	[Fact]
 	public void TheStoreFailsUnpaidAndDeliversAPurchaseATestMarkedPaid()
 	{
-		Start();
-		Do("wait 0.1");
+		Start(NoHearts);
+		Play();
+		Do("hole");
 		Assert.Contains("shoppingBtn", Screen);
 		Do("click shoppingBtn");
 		Do("wait 0.1");
@@ -281,7 +282,7 @@ public class JobTests : GameTest
 		Do("tap 880 320");
 		TapButton("buyBtn");
 		Do("wait 0.1");
-		Assert.Equal(8, Hearts);
+		Assert.Equal(5, Hearts);
 		Assert.Contains("title \"Purchase Successful!\"", Screen);
 	}
 
@@ -328,11 +329,7 @@ public class JobTests : GameTest
 		Start(() => PlayerPrefs.DeleteKey("DoNotEverShowAgain"));
 		Do("wait 0.1");
 		RateMePanel.Instance.Show();
-		StringWriter output = new StringWriter();
-		System.Console.SetOut(output);
-		Do("click rateBtn");
-		System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
-		Assert.Contains("OpenURL market://details?id=", output.ToString());
+		Assert.Contains("OpenURL market://details?id=", Output(() => Do("click rateBtn")));
 		Assert.True(PlayerPrefs.HasKey("DoNotEverShowAgain"));
 		Assert.Null(RateMePanel.Instance);
 	}

@@ -76,16 +76,17 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void OwnedPurchasesInTheInventoryAreRestored()
+	public void OwnedPurchasesInTheInventoryAreRestoredAndRemovingAdsKeepsTheBannerAway()
 	{
-		Start();
+		Assert.Contains("createBanner", Output(() => Start()));
 		Do("wait 0.1");
 		GoogleIAB.markPaid("remove_ads");
 		GoogleIAB.purchaseProduct("remove_ads");
 		PurchaseMenu.Instance.GetAndroidProducts();
-		Do("wait 0.1");
+		Assert.Contains("destroyBanner", Output(() => Do("wait 0.1")));
 		Assert.Contains("title \"Restore Finished!\"", Screen);
 		Assert.True(PlayerPrefs.HasKey("product_" + PurchaseMenu.REMOVE_ADS));
+		Assert.DoesNotContain("createBanner", Output(() => Start()));
 	}
 
 	[Fact]
