@@ -163,6 +163,10 @@ public class GameEngine : MonoBehaviour
 	{
 		SoundEngine.Instance.PlaySound(Sounds.DEATH);
 		
+		// A hole loop still asleep would otherwise wake into the next run and go on beside its own.
+		HoleManager.Instance.StopCoroutine("DoRotation");
+		HoleManager.Instance.StopCoroutine("TrackMaxTime");
+		
 		if(HeartManager.Instance.HeartCount >= ReviveDialog.Instance.reviveCount + 1)
 		{
 			GameStateManager.Instance.GameState = GameStates.SHOW_REVIVE_MENU;
@@ -177,5 +181,6 @@ public class GameEngine : MonoBehaviour
 	public void RateGame()
 	{
 		Application.OpenURL("market://details?id=YOUR_PACKAGE_NAME");
+		PlayBtn.Instance.Show(" AGAIN?");
 	}
 }

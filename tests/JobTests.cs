@@ -103,6 +103,14 @@ public class JobTests : GameTest
 		Assert.Equal(GameStates.PLAYING, State);
 		Assert.Equal(2, Hearts);
 		Assert.Contains("heartCount \"2\"", Screen);
+		// One hole loop after a quick revive: about 13 holes a minute, not twice that.
+		HashSet<Hole> holes = new HashSet<Hole>();
+		for (int frame = 0; frame < 60 * 60; frame++)
+		{
+			Engine.Frame();
+			holes.UnionWith(HoleManager.Instance.holeList);
+		}
+		Assert.InRange(holes.Count, 10, 18);
 		Do("hole");
 		Assert.Contains("message \"Use 2 revive hearts and keep playing?\"", Screen);
 		Do("click yesBtn");
@@ -326,12 +334,16 @@ public class JobTests : GameTest
 		RateMePanel.Instance.Show();
 		Do("click noThanksBtn");
 		Assert.Null(RateMePanel.Instance);
-		Start(() => PlayerPrefs.DeleteKey("DoNotEverShowAgain"));
-		Do("wait 0.1");
-		RateMePanel.Instance.Show();
+		Start(() => { PlayerPrefs.DeleteKey("DoNotEverShowAgain"); PlayerPrefs.SetInt("playCount", 4); });
+		Play();
+		Do("hole");
+		Do("wait 0.6");
 		Assert.Contains("OpenURL market://details?id=", Output(() => Do("click rateBtn")));
 		Assert.True(PlayerPrefs.HasKey("DoNotEverShowAgain"));
 		Assert.Null(RateMePanel.Instance);
+		Do("wait 1");
+		Assert.Contains("label \" AGAIN?\"", Screen);
+		Play();
 	}
 
 	[Fact]

@@ -13,6 +13,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
+		internal string methodName;
 		internal int resumeFrame;
 		internal double resumeTime;
 		internal bool atEndOfFrame;
@@ -192,6 +193,13 @@ namespace UnityEngine
 			routines.Add(c);
 			Step(c);
 			return c;
+		}
+
+		/// <summary>The owner's coroutines started under that method name are dropped at their next resume.</summary>
+		internal static void StopCoroutine(MonoBehaviour owner, string methodName)
+		{
+			foreach (Coroutine c in routines)
+				if (c.owner == owner && c.methodName == methodName) c.owner = null;
 		}
 
 		static void Step(Coroutine c)

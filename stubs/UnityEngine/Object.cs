@@ -210,10 +210,15 @@ namespace UnityEngine
 			for (Type t = GetType(); t != null; t = t.BaseType)
 			{
 				MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-				if (m != null) return StartCoroutine((IEnumerator)m.Invoke(this, null));
+				if (m == null) continue;
+				Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, null));
+				c.methodName = methodName;
+				return c;
 			}
 			throw new ArgumentException("Coroutine '" + methodName + "' couldn't be started!");
 		}
+
+		public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, methodName); }
 	}
 
 	public enum Space { World, Self }
