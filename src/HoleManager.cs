@@ -302,18 +302,20 @@ public class HoleManager : MonoBehaviour
 	
 		RampManager.Instance.DoFixedUpdate(-(rate));
 		
-		foreach(Hole h in holeList)
+		foreach(Hole h in holeList.ToArray())
 		{
 			if(h == null)
 				continue;
 			h.transform.Translate(Vector3.forward * -rate);
 
 			// A hole past z = −4 counts as dodged: it adds to the heart bar and score once and is
-			// then destroyed.
+			// then destroyed. It leaves the list at once, since more steps may run before the
+			// deferred Destroy.
 			if(h.transform.position.z < -4)
 			{
 				HeartBar.Instance.AddHole();
 				ScoreManager.Instance.AddToScore();
+				holeList.Remove(h);
 				Destroy(h.gameObject);
 			}
 		}

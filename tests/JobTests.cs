@@ -76,6 +76,15 @@ public class JobTests : GameTest
 		WaitFor(() => ScoreManager.Instance.Score == 1, 2);
 		Assert.True(Audio(Sounds.SCORE).isPlaying);
 		Assert.Equal(0.15f, Audio(Sounds.SCORE).volume);
+		// At a low frame rate several physics steps run in one frame: a hole still scores once.
+		Time.timeScale = 3;
+		HashSet<Hole> holes = new HashSet<Hole>();
+		for (int frame = 0; frame < 60 * 10; frame++)
+		{
+			Engine.Frame();
+			holes.UnionWith(HoleManager.Instance.holeList);
+		}
+		Assert.Equal(1 + holes.Count(h => h == null), ScoreManager.Instance.Score);
 	}
 
 	[Fact]
