@@ -92,7 +92,9 @@ public class ReviveDialog : BaseMovieClipBehaviour
 		// hearts.
 		message.text = "Use " + (reviveCount + 1) + " revive heart" + (reviveCount >= 1 ? "s" : string.Empty) + " and keep playing?";
 		
-		StartCoroutine( DoTimer() );
+		// A countdown still waiting from an earlier showing stops, so only this one can end the game.
+		StopCoroutine("DoTimer");
+		StartCoroutine("DoTimer");
 	}
 	
 	public void Hide()
