@@ -64,8 +64,8 @@ public class LeaderBoardPanel : BaseMovieClipBehaviour
 
 
 	/// <summary>
-	/// Changes the passed list, which may lose its last entry. Only the first five entries are
-	/// drawn.
+	/// Changes the passed list, which may lose its last entry when the local row needs the fifth
+	/// slot. Only the first five entries are drawn.
 	/// </summary>
 	public void LoadScores(List<PlayerScore> scores)
 	{
@@ -98,10 +98,10 @@ public class LeaderBoardPanel : BaseMovieClipBehaviour
 			Debug.Log("PLAYER FOUND IN RETURNED LIST? "+found);
 
 			//remove the last (if local player not in the top 5 players)
-			if(!found)
+			if(!found && scores.Count >= 5 && LeaderboardManager.Instance.LastHighScore > 0)
 			{
-				// The local player is absent, so the last entry is dropped to leave room for their
-				// own row.
+				// The local player is absent from a full list, so the last entry is dropped to
+				// leave room for their own row.
 				scores.Remove(scores[scores.Count-1]);
 			}
 
@@ -156,11 +156,10 @@ public class LeaderBoardPanel : BaseMovieClipBehaviour
 			meFlag = " <";
 			string alias = PlayGameServices.getLocalPlayerInfo().name;
 
-			// With no server rows the local score goes in the first row. Otherwise it takes the
-			// fifth.
-			if(scores.Count < 1)
+			// The local score goes in the row after the server rows, at most the fifth.
+			if(scores.Count < 4)
 			{
-				row_0.text = alias+comma+LeaderboardManager.Instance.LastHighScore.ToString("n0")+meFlag;
+				target.getChildByName<TextField>("row_" + scores.Count).text = alias+comma+LeaderboardManager.Instance.LastHighScore.ToString("n0")+meFlag;
 			}
 			else
 				row_4.text = alias+comma+LeaderboardManager.Instance.LastHighScore.ToString("n0")+meFlag;
