@@ -43,8 +43,8 @@ public class Hole : MonoBehaviour
 	IEnumerator RotateHeart ()
 	{
 		
-		// Bobbing is measured from the start z, so the heart oscillates around where it was
-		// placed.
+		// Bobbing is measured from the start z, so the heart moves between where it was placed
+		// and 0.15 behind it.
 		float origin = heart.transform.localPosition.z;
 		
 		// Loop ends once the heart is destroyed, for example when Heart collects it.
@@ -54,7 +54,7 @@ public class Hole : MonoBehaviour
 			
 			if (heart != null) {
 				heart.transform.Rotate (0, 0, 1, Space.Self);
-				heart.transform.localPosition = new Vector3 (heart.transform.localPosition.x, heart.transform.localPosition.y, origin + Mathf.PingPong (Time.time * 0.25f, -0.15f));
+				heart.transform.localPosition = new Vector3 (heart.transform.localPosition.x, heart.transform.localPosition.y, origin - Mathf.PingPong (Time.time * 0.25f, 0.15f));
 			}
 			
 		}
