@@ -64,7 +64,7 @@ public class RampManager : MonoBehaviour
 			//reset position
 			t0.position = new Vector3(t0.position.x, t0.position.y, t1.position.z + length);
 
-		} else if (t1.position.z < -(length + 15)) {
+		} else if (t1.position.z < -(length + 5)) {
 			t1.position = new Vector3(t1.position.x, t1.position.y, t0.position.z + length);
 		} 
 	}
