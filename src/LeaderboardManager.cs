@@ -204,7 +204,7 @@ public class LeaderboardManager : MonoBehaviour
 	
 	public void ShowGameCenterUILeaderboard()
 	{
-		PlayGameServices.showLeaderboard("High Score",GPGLeaderboardTimeScope.AllTime);
+		PlayGameServices.showLeaderboard(HIGH_SCORE,GPGLeaderboardTimeScope.AllTime);
 	}
 
 
