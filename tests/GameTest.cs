@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -56,6 +57,18 @@ public abstract class GameTest : IDisposable
 	{
 		for (int frame = 0; frame < seconds * 60 && !condition(); frame++) Engine.Frame();
 		Assert.True(condition());
+	}
+
+	/// <summary>Every hole in HoleManager's list at the end of a frame, over that many seconds of frames.</summary>
+	protected static HashSet<Hole> HolesOver(float seconds)
+	{
+		HashSet<Hole> holes = new HashSet<Hole>();
+		for (int frame = 0; frame < seconds * 60; frame++)
+		{
+			Engine.Frame();
+			holes.UnionWith(HoleManager.Instance.holeList);
+		}
+		return holes;
 	}
 
 	/// <summary>What the action prints, to standard output and standard error.</summary>

@@ -78,13 +78,7 @@ public class JobTests : GameTest
 		Assert.Equal(0.15f, Audio(Sounds.SCORE).volume);
 		// At a low frame rate several physics steps run in one frame: a hole still scores once.
 		Time.timeScale = 3;
-		HashSet<Hole> holes = new HashSet<Hole>();
-		for (int frame = 0; frame < 60 * 10; frame++)
-		{
-			Engine.Frame();
-			holes.UnionWith(HoleManager.Instance.holeList);
-		}
-		Assert.Equal(1 + holes.Count(h => h == null), ScoreManager.Instance.Score);
+		Assert.Equal(1 + HolesOver(10).Count(h => h == null), ScoreManager.Instance.Score);
 	}
 
 	[Fact]
@@ -113,13 +107,7 @@ public class JobTests : GameTest
 		Assert.Equal(2, Hearts);
 		Assert.Contains("heartCount \"2\"", Screen);
 		// One hole loop after a quick revive: about 13 holes a minute, not twice that.
-		HashSet<Hole> holes = new HashSet<Hole>();
-		for (int frame = 0; frame < 60 * 60; frame++)
-		{
-			Engine.Frame();
-			holes.UnionWith(HoleManager.Instance.holeList);
-		}
-		Assert.InRange(holes.Count, 10, 18);
+		Assert.InRange(HolesOver(60).Count, 10, 18);
 		Do("hole");
 		Assert.Contains("message \"Use 2 revive hearts and keep playing?\"", Screen);
 		Do("click yesBtn");
