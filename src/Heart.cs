@@ -11,7 +11,7 @@ public class Heart : MonoBehaviour
 	
 	private void Start ()
 	{
-		this.collider = (base.GetComponent (typeof(SphereCollider)) as SphereCollider);
+		this.collider = GetComponent<SphereCollider>();
 	}
 	
 	public void OnTriggerEnter (Collider obj)

@@ -85,7 +85,7 @@ public class HeartBar : MovieClip
 		heartAnimation = this.getChildByName<MovieClip>("heartAnimation");
 		// Frame 30 of the animation counts one playback; after the count reaches 2 it stops and
 		// hides, then the counter is incremented to 1, not 0.
-		heartAnimation.addFrameScript((object)30, HandleHeartAnimationComplete);
+		heartAnimation.addFrameScript(30, HandleHeartAnimationComplete);
 		
 		heartCount = this.getChildByName<TextField>("heartCount");
 		

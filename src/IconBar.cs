@@ -88,7 +88,7 @@ public class IconBar : MovieClip {
 		shoppingBtn = getChildByName<MovieClip>("shoppingBtn");
 		shieldBtn = getChildByName<MovieClip>("shieldBtn");
 
-		((MovieClip)shieldBtn.getChildByName<MovieClip>("message")).visible = false;
+		shieldBtn.getChildByName<MovieClip>("message").visible = false;
 
 		
 		pauseBtn.visible = false;

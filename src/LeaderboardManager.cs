@@ -233,7 +233,7 @@ public class LeaderboardManager : MonoBehaviour
 	{
 		Debug.Log("REPORT NEW HIGH SCORE: "+score);
 		
-		PlayGameServices.submitScore( HIGH_SCORE, (long)score );
+		PlayGameServices.submitScore( HIGH_SCORE, score );
 
 	}
 

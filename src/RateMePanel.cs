@@ -70,9 +70,9 @@ public class RateMePanel : BaseMovieClipBehaviour
 		laterBtn = target.getChildByName<MovieClip>("laterBtn");
 		noThanksBtn = target.getChildByName<MovieClip>("noThanksBtn");
 		
-		rateBtn.addEventListener(MouseEvent.CLICK, new EventDispatcher.EventCallback(HandleRateClick));
-		laterBtn.addEventListener(MouseEvent.CLICK, new EventDispatcher.EventCallback(HandleLaterClick));
-		noThanksBtn.addEventListener(MouseEvent.CLICK, new EventDispatcher.EventCallback(HandleNoThanksClick));
+		rateBtn.addEventListener(MouseEvent.CLICK, HandleRateClick);
+		laterBtn.addEventListener(MouseEvent.CLICK, HandleLaterClick);
+		noThanksBtn.addEventListener(MouseEvent.CLICK, HandleNoThanksClick);
 		
 		// Hidden one frame after setup, so the panel starts invisible until Show is called.
 		StartCoroutine(WaitToHide());

@@ -35,19 +35,19 @@ public class ReviveDialog : BaseMovieClipBehaviour
 	{
 		base.Start();
 		
-		bg = ((MovieClip)target).getChildByName<MovieClip>("bg");
-		yesBtn = ((MovieClip)target).getChildByName<MovieClip>("yesBtn");
-		noBtn = ((MovieClip)target).getChildByName<MovieClip>("noBtn");
-		countDown = ((MovieClip)target).getChildByName<TextField>("countDown");
-		heartsLeft = ((MovieClip)target).getChildByName<TextField>("heartsLeft");
-		message = ((MovieClip)target).getChildByName<TextField>("message");
+		bg = target.getChildByName<MovieClip>("bg");
+		yesBtn = target.getChildByName<MovieClip>("yesBtn");
+		noBtn = target.getChildByName<MovieClip>("noBtn");
+		countDown = target.getChildByName<TextField>("countDown");
+		heartsLeft = target.getChildByName<TextField>("heartsLeft");
+		message = target.getChildByName<TextField>("message");
 
 		// Hook all event handlers
 		yesBtn.addEventListener (MouseEvent.CLICK, HandleYesButtonClick );		
 		noBtn.addEventListener (MouseEvent.CLICK, HandleNoButtonClick );		
 		
-		((MovieClip)target).scaleX = 1.5f;
-		((MovieClip)target).scaleY = 1.5f;
+		target.scaleX = 1.5f;
+		target.scaleY = 1.5f;
 		
 		// Starts hidden; Show makes it visible and starts the timer.
 		Hide();
@@ -85,7 +85,7 @@ public class ReviveDialog : BaseMovieClipBehaviour
 	
 	public void Show()
 	{
-		((MovieClip)target).visible = true;
+		target.visible = true;
 		
 		heartsLeft.text = "( " + HeartManager.Instance.HeartCount.ToString() + " Hearts Left )";
 		// Cost grows with each revive: reviveCount 0 asks for 1 heart, reviveCount 2 asks for 3
@@ -102,7 +102,7 @@ public class ReviveDialog : BaseMovieClipBehaviour
 		// Clearing this flag is what lets a running DoTimer exit without triggering game over.
 		canRunTimer = false;
 		
-		((MovieClip)target).visible = false;
+		target.visible = false;
 		
 	}
 

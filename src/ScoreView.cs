@@ -27,10 +27,10 @@ public class ScoreView : BaseMovieClipBehaviour
 	{
 		base.Start();
 
-		label = ((MovieClip)target).getChildByName<TextField>("label");
+		label = target.getChildByName<TextField>("label");
 		label.text = "0";
 		
-		hsLabel = ((MovieClip)target).getChildByName<TextField>("hsLabel");
+		hsLabel = target.getChildByName<TextField>("hsLabel");
 		UpdateHighScore();
 		
 		// Every score change redraws the label and re-reads the high score, so the high score
