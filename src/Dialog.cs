@@ -22,11 +22,6 @@ public class Dialog : BaseMovieClipBehaviour
 		CONFIRM
 	}
 	
-	public Dialog()
-	{
-		
-	}
-	
 	public static Dialog Instance
 	{
 		get { return instance; }

@@ -5,10 +5,6 @@ public class Heart : MonoBehaviour
 	
 	public SphereCollider collider;
 	
-	public Heart ()
-	{
-	}
-	
 	private void Start ()
 	{
 		this.collider = GetComponent<SphereCollider>();

@@ -14,10 +14,6 @@ public class Hole : MonoBehaviour
 	private Ray ray;
 	private RaycastHit hit;
 	
-	public Hole ()
-	{
-	}
-
 	public void Start ()
 	{
 		
