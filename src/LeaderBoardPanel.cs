@@ -71,7 +71,7 @@ public class LeaderBoardPanel : BaseMovieClipBehaviour
 	{
 		bool found = false;
 		int high = 0;
-		string comma = " : ";
+		string separator = " : ";
 		string meFlag = string.Empty;
 
 
@@ -129,19 +129,19 @@ public class LeaderBoardPanel : BaseMovieClipBehaviour
 				switch(count)
 				{
 					case 0:
-						row_0.text = p.alias+comma+value.ToString()+meFlag;
+						row_0.text = p.alias+separator+value+meFlag;
 						break;
 					case 1:
-						row_1.text = p.alias+comma+value.ToString()+meFlag;
+						row_1.text = p.alias+separator+value+meFlag;
 						break;
 					case 2:
-						row_2.text = p.alias+comma+value.ToString()+meFlag;
+						row_2.text = p.alias+separator+value+meFlag;
 						break;
 					case 3:
-						row_3.text = p.alias+comma+value.ToString()+meFlag;
+						row_3.text = p.alias+separator+value+meFlag;
 						break;
 					case 4:
-						row_4.text = p.alias+comma+value.ToString()+meFlag;
+						row_4.text = p.alias+separator+value+meFlag;
 						break;
 				}
 				
@@ -159,10 +159,10 @@ public class LeaderBoardPanel : BaseMovieClipBehaviour
 			// The local score goes in the row after the server rows, at most the fifth.
 			if(scores.Count < 4)
 			{
-				target.getChildByName<TextField>("row_" + scores.Count).text = alias+comma+LeaderboardManager.Instance.LastHighScore.ToString("n0")+meFlag;
+				target.getChildByName<TextField>("row_" + scores.Count).text = alias+separator+LeaderboardManager.Instance.LastHighScore.ToString("n0")+meFlag;
 			}
 			else
-				row_4.text = alias+comma+LeaderboardManager.Instance.LastHighScore.ToString("n0")+meFlag;
+				row_4.text = alias+separator+LeaderboardManager.Instance.LastHighScore.ToString("n0")+meFlag;
 
 			target.visible = true;
 		}

@@ -103,15 +103,14 @@ public class LeaderboardManager : MonoBehaviour
 
 			Debug.Log("SCORES LOADED SUCCESSFULLY: "+scores.Count);
 
-			List<PlayerScore> temp = new List<PlayerScore>();
+			List<PlayerScore> playerScores = new List<PlayerScore>();
 			
 			foreach(GPGScore gpgs in scores)
 			{
-				PlayerScore ps = new PlayerScore((int)gpgs.value, gpgs.playerId, gpgs.displayName);
-				temp.Add(ps);
+				playerScores.Add(new PlayerScore((int)gpgs.value, gpgs.playerId, gpgs.displayName));
 			}
 
-			LeaderBoardPanel.Instance.LoadScores(temp);
+			LeaderBoardPanel.Instance.LoadScores(playerScores);
 
 			
 		};
@@ -172,14 +171,14 @@ public class LeaderboardManager : MonoBehaviour
 				return 50;
 			}
 
-			int avg = 0;
+			int total = 0;
 
 			foreach(int i in scoresList)
 			{
-				avg += i;
+				total += i;
 			}
 
-			return Mathf.FloorToInt(avg / 5f);
+			return Mathf.FloorToInt(total / 5f);
 		}
 
 	}
