@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One short test a job, driven as the host drives the game.</summary>
-public class JobTests : GameTest
+/// <summary>One short test for each thing the game does, driven as the host drives the game.</summary>
+public class GameplayTests : GameTest
 {
 	[Fact]
 	public void StartsInTheMenuWithThePlayButtonAndThreeHeartsGivenOnce()
