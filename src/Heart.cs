@@ -21,7 +21,7 @@ public class Heart : MonoBehaviour
 			HeartBar.Instance.AddHeart ();
 			// Destroying the heart also ends the Hole rotation coroutine, which loops while the
 			// heart is not null.
-			Destroy (base.gameObject);
+			Destroy (gameObject);
 		}
 		
 	}
